@@ -36,6 +36,7 @@ public class MainMenu : MonoBehaviour {
 		Time.timeScale = 1;
  
 		inputField.text = PlayerPrefs.GetString("Nickname");
+		coins.text = PlayerPrefs.GetInt("Money") + "";
  
 		mainMenuFade = mainPanel.GetComponent<FadeGroup>();
 		garderobeFade = garderobePanel.GetComponent<FadeGroup>();
@@ -71,9 +72,9 @@ public class MainMenu : MonoBehaviour {
  
         yield return new WaitForSeconds(1);
  
-        // If the target is already the current panel, this deactivates the panel that was just
-        // shown.
-        currentActivedPanel.SetActive(false);
+        // A target that is the current panel itself (Settings has none of its own) stays shown.
+        if (nextPanel != currentActivedPanel)
+            currentActivedPanel.SetActive(false);
         currentActivedPanel = nextPanel;
  
         allowChangePanel = true;
@@ -121,6 +122,10 @@ public class MainMenu : MonoBehaviour {
 	public void OpenExit()
 	{
 		ChangePanel(MainMenuPanels.Exit);
+	}
+	public void OpenLevels()
+	{
+		ChangePanel(MainMenuPanels.Levels);
 	}
 	public void ConfirmExit()
 	{
