@@ -19,9 +19,7 @@ public static class Host
 		Start();
 		string line;
 		while (!quit && (line = Console.ReadLine()) != null)
-		{
 			Command(line);
-		}
 	}
 
 	public static void Start()
@@ -34,6 +32,7 @@ public static class Host
 		SceneManager.sceneLoaded += Build;
 		Application.quitting += () => quit = true;
 		SceneManager.LoadScene("Preloader");
+		Frames.Run();
 		Frames.Run();
 	}
 
@@ -62,10 +61,7 @@ public static class Host
 		}
 	}
 
-	static GameObject Find(string name)
-	{
-		return GameObject.Find(name) ?? throw new ArgumentException("Nothing named " + name + " is shown");
-	}
+	static GameObject Find(string name) => GameObject.Find(name) ?? throw new ArgumentException("Nothing named " + name + " is shown");
 
 	// A button takes clicks while it and every canvas group above it are interactable.
 	static void Click(GameObject target)
@@ -74,35 +70,25 @@ public static class Host
 		for (Transform t = target.transform; t != null; t = t.parent)
 		{
 			if (t.GetComponent<CanvasGroup>()?.interactable == false)
-			{
 				button = null;
-			}
 		}
 		if (button?.interactable == true)
-		{
 			button.onClick.Invoke();
-		}
 		else
-		{
 			Console.WriteLine(target.name + " does not take clicks now");
-		}
 	}
 
 	static void Show()
 	{
 		Console.WriteLine("Scene " + SceneManager.GetActiveScene().name);
 		foreach (GameObject root in Object.FindObjectsOfType<GameObject>().Where(g => g.transform.parent == null))
-		{
 			Show(root.transform, "");
-		}
 	}
 
 	static void Show(Transform t, string indent)
 	{
 		if (!t.gameObject.activeSelf)
-		{
 			return;
-		}
 		Vector3 at = t.position;
 		string line = indent + t.name + (at.x != 0 || at.y != 0 ? " at " + at : "") + (t.eulerAngles.z != 0 ? " turned " + t.eulerAngles.z : "");
 		foreach (Component c in t.gameObject.GetComponents<Component>())
@@ -112,7 +98,7 @@ public static class Host
 			line += c switch
 			{
 				Text text => $" \"{text.text}\"",
-				Image image => $" colour {image.color} fill {image.fillAmount:0.00}" + (image.material == null ? "" : " material " + image.material.shader.name),
+				Image image => $" colour {image.color} fill {image.fillAmount:0.00} material {image.material?.shader.name ?? "none"}",
 				CanvasGroup group => $" alpha {group.alpha:0.00}" + (group.interactable ? "" : " (not interactable)"),
 				Button button => button.interactable ? " [button]" : " [locked]",
 				InputField field => $" [input \"{field.text}\"]",
@@ -124,9 +110,7 @@ public static class Host
 		}
 		Console.WriteLine(line);
 		for (int i = 0; i < t.childCount; i++)
-		{
 			Show(t.GetChild(i), indent + "  ");
-		}
 	}
 
 	// A scene is built inactive, its serialized fields set, then activated, as the engine loads one.
@@ -135,21 +119,13 @@ public static class Host
 		GameObject root = new GameObject(scene.name);
 		root.SetActive(false);
 		if (scene.name == "Preloader")
-		{
 			root.AddComponent<Preloader>();
-		}
 		else if (scene.name == "MainMenu")
-		{
 			BuildMenu(root);
-		}
 		else if (Regex.IsMatch(scene.name, "^H?Level([1-9]|10)$"))
-		{
 			BuildLevel(root);
-		}
 		else
-		{
 			Debug.Log("There is no scene " + scene.name);
-		}
 		root.SetActive(true);
 	}
 
@@ -222,17 +198,17 @@ public static class Host
 		fighter.tag = "Player";
 		fighter.GetComponent<CharacterController>().isAI = isAI;
 		fighter.transform.position = new Vector3(x, 0, 0);
-		GameObject arm = Part(fighter, name + "Arm", new Vector3(x + 0.5f, 0.5f, 0), new Vector3(0.25f, 1, 1), color);
+		GameObject arm = Part(fighter, name + "Arm", x + 0.5f, 0.5f, 0.25f, 1, color);
 		arm.transform.eulerAngles = new Vector3(0, 0, 90);
 		arm.GetComponent<PartRounder>().lowerCollision = false;
-		return Part(fighter, name + "Body", new Vector3(x, 0, 0), new Vector3(0.5f, 2, 1), color);
+		return Part(fighter, name + "Body", x, 0, 0.5f, 2, color);
 	}
 
-	static GameObject Part(GameObject fighter, string name, Vector3 at, Vector3 scale, Color color)
+	static GameObject Part(GameObject fighter, string name, float x, float y, float width, float height, Color color)
 	{
 		GameObject part = Make(name, fighter, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(PartRounder));
-		part.transform.position = at;
-		part.transform.localScale = scale;
+		part.transform.position = new Vector3(x, y, 0);
+		part.transform.localScale = new Vector3(width, height, 1);
 		part.GetComponent<SpriteRenderer>().color = color;
 		return part;
 	}
@@ -249,16 +225,11 @@ public static class Host
 		GameObject made = new GameObject(name);
 		made.transform.SetParent(parent.transform);
 		foreach (Type component in components)
-		{
 			made.AddComponent(component);
-		}
 		return made;
 	}
 
-	static Text Label(string name, GameObject parent)
-	{
-		return Make(name, parent, typeof(Text)).GetComponent<Text>();
-	}
+	static Text Label(string name, GameObject parent) => Make(name, parent, typeof(Text)).GetComponent<Text>();
 
 	// A panel that fades in later starts transparent and closed to input.
 	static GameObject Hidden(GameObject panel)
@@ -283,8 +254,6 @@ public static class Host
 	static void Set(Component target, params object[] fields)
 	{
 		for (int i = 0; i < fields.Length; i += 2)
-		{
 			target.GetType().GetField((string)fields[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, fields[i + 1]);
-		}
 	}
 }

@@ -9,10 +9,7 @@ namespace GooglePlayGames.BasicApi
 	{
 		public class Builder
 		{
-			public PlayGamesClientConfiguration Build()
-			{
-				return new PlayGamesClientConfiguration();
-			}
+			public PlayGamesClientConfiguration Build() => new PlayGamesClientConfiguration();
 		}
 	}
 }
@@ -25,29 +22,14 @@ namespace GooglePlayGames
 
 		public ILocalUser localUser => this;
 
-		public static void InitializeInstance(PlayGamesClientConfiguration configuration)
-		{
-			instance = new PlayGamesPlatform();
-		}
+		public static void InitializeInstance(PlayGamesClientConfiguration configuration) => instance = new PlayGamesPlatform();
 
-		public static void Activate()
-		{
-			Social.Active = instance;
-		}
+		public static void Activate() => Social.Active = instance;
 
-		public void Authenticate(Action<bool> callback)
-		{
-			callback(false);
-		}
+		public void Authenticate(Action<bool> callback) => callback(false);
 
-		public void ShowLeaderboardUI()
-		{
-			Debug.Log("Play Games: the leaderboard needs a signed-in player");
-		}
+		public void ShowLeaderboardUI() => Debug.Log("Play Games: the leaderboard needs a signed-in player");
 
-		public void ShowAchievementsUI()
-		{
-			Debug.Log("Play Games: the achievements need a signed-in player");
-		}
+		public void ShowAchievementsUI() => Debug.Log("Play Games: the achievements need a signed-in player");
 	}
 }

@@ -20,10 +20,7 @@ namespace SmartLocalization
 		public event ChangeLanguageEventHandler OnChangeLanguage;
 
 		// The manager is kept for the whole run, outside every scene.
-		public static void SetDontDestroyOnLoad()
-		{
-			_ = Instance;
-		}
+		public static void SetDontDestroyOnLoad() => _ = Instance;
 
 		public string GetSystemLanguageEnglishName()
 		{

@@ -76,54 +76,36 @@ namespace UnityEngine
 	{
 		internal readonly float seconds;
 
-		public WaitForSeconds(float seconds)
-		{
-			this.seconds = seconds;
-		}
+		public WaitForSeconds(float seconds) => this.seconds = seconds;
 	}
 
-	public enum KeyCode
-	{
-		G
-	}
+	public enum KeyCode { G }
 
 	public static class Input
 	{
 		// The stand-in's own: the key a host presses for this frame.
 		public static KeyCode? keyDown;
 
-		public static bool GetKeyDown(KeyCode key)
-		{
-			return keyDown == key;
-		}
+		public static bool GetKeyDown(KeyCode key) => keyDown == key;
 	}
 
 	public static class Application
 	{
 		public static event Action quitting;
 
-		public static void Quit()
-		{
-			quitting?.Invoke();
-		}
+		public static void Quit() => quitting?.Invoke();
 	}
 
 	public static class Debug
 	{
-		public static void Log(object message)
-		{
-			Console.WriteLine(message);
-		}
+		public static void Log(object message) => Console.WriteLine(message);
 	}
 
 	public static class Random
 	{
 		static readonly System.Random random = new System.Random();
 
-		public static int Range(int min, int max)
-		{
-			return random.Next(min, max);
-		}
+		public static int Range(int min, int max) => random.Next(min, max);
 	}
 
 	public static class Mathf
@@ -131,11 +113,7 @@ namespace UnityEngine
 		public const float Deg2Rad = MathF.PI / 180;
 		public const float Rad2Deg = 180 / MathF.PI;
 
-		public static float PingPong(float t, float length)
-		{
-			float repeated = t % (length * 2);
-			return length - Math.Abs(repeated - length);
-		}
+		public static float PingPong(float t, float length) => length - Math.Abs(t % (length * 2) - length);
 	}
 
 	// Keeps the keys in a file in the working folder, so that they are there at the next start.
@@ -144,15 +122,9 @@ namespace UnityEngine
 		const string File = "PlayerPrefs.json";
 		static readonly Dictionary<string, string> keys = System.IO.File.Exists(File) ? JsonSerializer.Deserialize<Dictionary<string, string>>(System.IO.File.ReadAllText(File)) : new Dictionary<string, string>();
 
-		public static string GetString(string key)
-		{
-			return keys.GetValueOrDefault(key, "");
-		}
+		public static string GetString(string key) => keys.GetValueOrDefault(key, "");
 
-		public static int GetInt(string key)
-		{
-			return int.TryParse(GetString(key), out int value) ? value : 0;
-		}
+		public static int GetInt(string key) => int.TryParse(GetString(key), out int value) ? value : 0;
 
 		public static void SetString(string key, string value)
 		{
@@ -160,10 +132,7 @@ namespace UnityEngine
 			System.IO.File.WriteAllText(File, JsonSerializer.Serialize(keys));
 		}
 
-		public static void SetInt(string key, int value)
-		{
-			SetString(key, value.ToString());
-		}
+		public static void SetInt(string key, int value) => SetString(key, value.ToString());
 
 		public static void DeleteAll()
 		{
@@ -183,48 +152,18 @@ namespace UnityEngine
 			prefabs[path] = prefab;
 		}
 
-		public static Object Load(string path)
-		{
-			return prefabs[path];
-		}
+		public static Object Load(string path) => prefabs[path];
 	}
 
-	public class SerializeField : Attribute
-	{
-	}
+	public class SerializeField : Attribute { }
+	public class MultilineAttribute : Attribute { }
+	public class ExecuteInEditMode : Attribute { }
+	public class HeaderAttribute(string header) : Attribute { }
+	public class RequireComponent(Type type) : Attribute { }
 
-	public class HeaderAttribute : Attribute
+	public struct Vector2(float x, float y)
 	{
-		public HeaderAttribute(string header)
-		{
-		}
-	}
-
-	public class MultilineAttribute : Attribute
-	{
-	}
-
-	public class ExecuteInEditMode : Attribute
-	{
-	}
-
-	public class RequireComponent : Attribute
-	{
-		public RequireComponent(Type type)
-		{
-		}
-	}
-
-	public struct Vector2
-	{
-		public float x;
-		public float y;
-
-		public Vector2(float x, float y)
-		{
-			this.x = x;
-			this.y = y;
-		}
+		public float x = x, y = y;
 
 		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 		public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
@@ -232,20 +171,11 @@ namespace UnityEngine
 		public override string ToString() => $"({x:0.##}, {y:0.##})";
 	}
 
-	public struct Vector3
+	public struct Vector3(float x, float y, float z)
 	{
-		public float x;
-		public float y;
-		public float z;
+		public float x = x, y = y, z = z;
 		public static readonly Vector3 zero = new Vector3(0, 0, 0);
 		public static readonly Vector3 up = new Vector3(0, 1, 0);
-
-		public Vector3(float x, float y, float z)
-		{
-			this.x = x;
-			this.y = y;
-			this.z = z;
-		}
 
 		public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
 		public Vector3 normalized => magnitude > 0 ? this * (1 / magnitude) : zero;
@@ -255,21 +185,10 @@ namespace UnityEngine
 		public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
 	}
 
-	public struct Color
+	public struct Color(float r, float g, float b, float a = 1)
 	{
-		public float r;
-		public float g;
-		public float b;
-		public float a;
+		public float r = r, g = g, b = b, a = a;
 		public static readonly Color white = new Color(1, 1, 1);
-
-		public Color(float r, float g, float b, float a = 1)
-		{
-			this.r = r;
-			this.g = g;
-			this.b = b;
-			this.a = a;
-		}
 
 		public static Color HSVToRGB(float h, float s, float v)
 		{
@@ -290,20 +209,12 @@ namespace UnityEngine
 		public override string ToString() => $"RGBA({r:0.00}, {g:0.00}, {b:0.00}, {a:0.00})";
 	}
 
-	public struct Rect
-	{
-		public Rect(float x, float y, float width, float height)
-		{
-		}
-	}
+	public struct Rect(float x, float y, float width, float height) { }
 }
 
 namespace UnityEngine.SceneManagement
 {
-	public enum LoadSceneMode
-	{
-		Single
-	}
+	public enum LoadSceneMode { Single }
 
 	public struct Scene
 	{
@@ -316,15 +227,9 @@ namespace UnityEngine.SceneManagement
 		static string next;
 		public static event Action<Scene, LoadSceneMode> sceneLoaded;
 
-		public static Scene GetActiveScene()
-		{
-			return active;
-		}
+		public static Scene GetActiveScene() => active;
 
-		public static void LoadScene(string sceneName)
-		{
-			next = sceneName;
-		}
+		public static void LoadScene(string sceneName) => next = sceneName;
 
 		// At the end of the frame: the old scene goes, and the host builds the new one.
 		internal static void Finish()

@@ -6,23 +6,10 @@ using System.IO.Hashing;
 
 namespace UnityEngine
 {
-	public class Collider2D : Behaviour
-	{
-	}
-
-	public class CircleCollider2D : Collider2D
-	{
-	}
-
-	public class BoxCollider2D : Collider2D
-	{
-	}
-
-	public enum ForceMode2D
-	{
-		Force,
-		Impulse
-	}
+	public class Collider2D : Behaviour { }
+	public class CircleCollider2D : Collider2D { }
+	public class BoxCollider2D : Collider2D { }
+	public enum ForceMode2D { Impulse = 1 }
 
 	// Nothing moves by itself: a body only keeps the velocity that impulses give it.
 	public class Rigidbody2D : Component
@@ -30,10 +17,7 @@ namespace UnityEngine
 		public Vector2 velocity;
 		public float mass = 1;
 
-		public void AddForce(Vector2 force, ForceMode2D mode)
-		{
-			velocity += force * ((mode == ForceMode2D.Impulse ? 1 : Time.deltaTime) / mass);
-		}
+		public void AddForce(Vector2 force, ForceMode2D mode) => velocity += force * (1 / mass);
 	}
 
 	public static class Physics2D
@@ -46,10 +30,7 @@ namespace UnityEngine
 			ignored.Add((collider2, collider1));
 		}
 
-		public static bool GetIgnoreCollision(Collider2D collider1, Collider2D collider2)
-		{
-			return ignored.Contains((collider1, collider2));
-		}
+		public static bool GetIgnoreCollision(Collider2D collider1, Collider2D collider2) => ignored.Contains((collider1, collider2));
 	}
 
 	public class Animator : Behaviour
@@ -57,10 +38,7 @@ namespace UnityEngine
 		// The stand-in's own: the state last played.
 		public string state;
 
-		public void Play(string stateName)
-		{
-			state = stateName;
-		}
+		public void Play(string stateName) => state = stateName;
 	}
 
 	public class MaterialPropertyBlock
@@ -69,8 +47,8 @@ namespace UnityEngine
 
 		public void SetFloat(string name, float value) => values[name] = value;
 		public void SetColor(string name, Color value) => values[name] = value;
-		public float GetFloat(string name) => values.GetValueOrDefault(name) is float value ? value : 0;
-		public Color GetColor(string name) => values.GetValueOrDefault(name) is Color value ? value : default;
+		public float GetFloat(string name) => (float)values.GetValueOrDefault(name, 0f);
+		public Color GetColor(string name) => (Color)values.GetValueOrDefault(name, default(Color));
 	}
 
 	public class SpriteRenderer : Component
@@ -78,37 +56,23 @@ namespace UnityEngine
 		public Color color = Color.white;
 		MaterialPropertyBlock block = new MaterialPropertyBlock();
 
-		public void GetPropertyBlock(MaterialPropertyBlock properties)
-		{
-			properties.values = new Dictionary<string, object>(block.values);
-		}
+		public void GetPropertyBlock(MaterialPropertyBlock properties) => properties.values = new Dictionary<string, object>(block.values);
 
-		public void SetPropertyBlock(MaterialPropertyBlock properties)
-		{
-			block = new MaterialPropertyBlock { values = new Dictionary<string, object>(properties.values) };
-		}
+		public void SetPropertyBlock(MaterialPropertyBlock properties) => block = new MaterialPropertyBlock { values = new Dictionary<string, object>(properties.values) };
 	}
 
 	public class Shader : Object
 	{
-		public static Shader Find(string name)
-		{
-			return new Shader { name = name };
-		}
+		public static Shader Find(string name) => new Shader { name = name };
 	}
 
 	public class Material : Object
 	{
 		public Shader shader;
 
-		public Material(Shader shader)
-		{
-			this.shader = shader;
-		}
+		public Material(Shader shader) => this.shader = shader;
 
-		public Material(Material source) : this(source.shader)
-		{
-		}
+		public Material(Material source) : this(source.shader) { }
 	}
 
 	public class Camera : Behaviour
@@ -119,44 +83,25 @@ namespace UnityEngine
 		public static Camera main => GameObject.FindGameObjectsWithTag("MainCamera").FirstOrDefault()?.GetComponent<Camera>();
 
 		// There is no renderer here: nothing is drawn.
-		public void Render()
-		{
-		}
+		public void Render() { }
 	}
 
-	public enum TextureFormat
-	{
-		ARGB32
-	}
+	public enum TextureFormat { ARGB32 }
 
 	public class RenderTexture : Object
 	{
 		public static RenderTexture active;
 
-		public RenderTexture(int width, int height, int depth)
-		{
-		}
+		public RenderTexture(int width, int height, int depth) { }
 	}
 
-	public class Texture2D : Object
+	public class Texture2D(int width, int height, TextureFormat format, bool mipChain) : Object
 	{
-		public readonly int width;
-		public readonly int height;
-
-		public Texture2D(int width, int height, TextureFormat format, bool mipChain)
-		{
-			this.width = width;
-			this.height = height;
-		}
+		public readonly int width = width, height = height;
 
 		// Nothing was drawn, so the pixels stay blank.
-		public void ReadPixels(Rect source, int destX, int destY)
-		{
-		}
-
-		public void Apply()
-		{
-		}
+		public void ReadPixels(Rect source, int destX, int destY) { }
+		public void Apply() { }
 
 		public byte[] EncodeToPNG()
 		{

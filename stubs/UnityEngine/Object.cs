@@ -11,10 +11,6 @@ namespace UnityEngine
 		{
 			GameObject source = (GameObject)original;
 			GameObject copy = new GameObject(source.name + "(Clone)") { tag = source.tag };
-			copy.activeSelf = source.activeSelf;
-			copy.transform.position = source.transform.position;
-			copy.transform.eulerAngles = source.transform.eulerAngles;
-			copy.transform.localScale = source.transform.localScale;
 			foreach (Component component in source.components)
 			{
 				copy.Attach(component.Copy());
@@ -35,10 +31,7 @@ namespace UnityEngine
 			}
 		}
 
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			return GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.Prepend<Object>(g)).OfType<T>().ToArray();
-		}
+		public static T[] FindObjectsOfType<T>() where T : Object => GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.Prepend<Object>(g)).OfType<T>().ToArray();
 	}
 
 	public class GameObject : Object
@@ -57,35 +50,17 @@ namespace UnityEngine
 			all.Add(this);
 		}
 
-		public static GameObject Find(string name)
-		{
-			return all.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-		}
+		public static GameObject Find(string name) => all.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return all.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
-		}
+		public static GameObject[] FindGameObjectsWithTag(string tag) => all.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 
-		public T GetComponent<T>()
-		{
-			return components.OfType<T>().FirstOrDefault();
-		}
+		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
-		public T[] GetComponents<T>()
-		{
-			return components.OfType<T>().ToArray();
-		}
+		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
-		public T AddComponent<T>() where T : Component
-		{
-			return (T)AddComponent(typeof(T));
-		}
+		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-		public Component AddComponent(Type componentType)
-		{
-			return Attach((Component)Activator.CreateInstance(componentType));
-		}
+		public Component AddComponent(Type componentType) => Attach((Component)Activator.CreateInstance(componentType));
 
 		internal Component Attach(Component component)
 		{
@@ -98,34 +73,33 @@ namespace UnityEngine
 			return component;
 		}
 
-		internal IEnumerable<GameObject> Tree()
-		{
-			return transform.children.SelectMany(c => c.gameObject.Tree()).Prepend(this).ToList();
-		}
+		internal IEnumerable<GameObject> Tree() => transform.children.SelectMany(c => c.gameObject.Tree()).Prepend(this).ToList();
 
 		public void SetActive(bool value)
 		{
 			bool was = activeInHierarchy;
 			activeSelf = value;
-			if (was == activeInHierarchy)
+			if (was != activeInHierarchy)
 			{
-				return;
+				Propagate(value);
 			}
-			foreach (GameObject go in Tree().Where(g => g.activeSelf))
+		}
+
+		void Propagate(bool active)
+		{
+			foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().ToList())
 			{
-				foreach (MonoBehaviour behaviour in go.components.OfType<MonoBehaviour>().ToList())
+				if (active)
 				{
-					if (value)
-					{
-						behaviour.Wake();
-					}
-					else if (behaviour.enabled)
-					{
-						behaviour.Send("OnDisable");
-						behaviour.StopAllCoroutines();
-					}
+					behaviour.Wake();
+				}
+				else if (behaviour.enabled)
+				{
+					behaviour.Send("OnDisable");
+					behaviour.StopAllCoroutines();
 				}
 			}
+			transform.children.Where(c => c.gameObject.activeSelf).ToList().ForEach(c => c.gameObject.Propagate(active));
 		}
 	}
 
@@ -135,40 +109,20 @@ namespace UnityEngine
 		public Transform transform => gameObject.transform;
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
 
-		internal Component Copy()
-		{
-			Component copy = (Component)MemberwiseClone();
-			if (copy is MonoBehaviour behaviour)
-			{
-				behaviour.awake = behaviour.started = false;
-			}
-			return copy;
-		}
+		internal Component Copy() => (Component)MemberwiseClone();
 
-		public T GetComponent<T>()
-		{
-			return gameObject.GetComponent<T>();
-		}
+		public T GetComponent<T>() => gameObject.GetComponent<T>();
 
-		public T GetComponentInChildren<T>()
-		{
-			return GetComponentsInChildren<T>().FirstOrDefault();
-		}
+		public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 
-		public T[] GetComponentsInChildren<T>()
-		{
-			return gameObject.Tree().SelectMany(g => g.components.OfType<T>()).ToArray();
-		}
+		public T[] GetComponentsInChildren<T>() => gameObject.Tree().SelectMany(g => g.components.OfType<T>()).ToArray();
 	}
 
-	public class Behaviour : Component
-	{
-		public bool enabled = true;
-	}
+	public class Behaviour : Component { public bool enabled = true; }
 
 	public class MonoBehaviour : Behaviour
 	{
-		internal bool awake;
+		bool awake;
 		internal bool started;
 
 		internal void Wake()
@@ -184,25 +138,13 @@ namespace UnityEngine
 			}
 		}
 
-		internal void Send(string message)
-		{
-			GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DoNotWrapExceptions, Type.EmptyTypes)?.Invoke(this, null);
-		}
+		internal void Send(string message) => GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DoNotWrapExceptions, Type.EmptyTypes)?.Invoke(this, null);
 
-		public void StartCoroutine(System.Collections.IEnumerator routine)
-		{
-			Frames.Resume(new Frames.Waiting { owner = this, routine = routine });
-		}
+		public void StartCoroutine(System.Collections.IEnumerator routine) => Frames.Resume(new Frames.Waiting { owner = this, routine = routine });
 
-		public void StopAllCoroutines()
-		{
-			Frames.waiting.RemoveAll(w => w.owner == this && w.routine != null);
-		}
+		public void StopAllCoroutines() => Frames.waiting.RemoveAll(w => w.owner == this && w.routine != null);
 
-		public void Invoke(string methodName, float time)
-		{
-			Frames.waiting.Add(new Frames.Waiting { owner = this, method = methodName, time = Time.time + time });
-		}
+		public void Invoke(string methodName, float time) => Frames.waiting.Add(new Frames.Waiting { owner = this, method = methodName, time = Time.time + time });
 	}
 
 	public class Transform : Component
@@ -244,10 +186,7 @@ namespace UnityEngine
 			}
 		}
 
-		public void Rotate(Vector3 eulers)
-		{
-			eulerAngles += eulers;
-		}
+		public void Rotate(Vector3 eulers) => eulerAngles += eulers;
 
 		public void SetParent(Transform newParent)
 		{
@@ -256,9 +195,6 @@ namespace UnityEngine
 			newParent?.children.Add(this);
 		}
 
-		public Transform GetChild(int index)
-		{
-			return children[index];
-		}
+		public Transform GetChild(int index) => children[index];
 	}
 }

@@ -16,15 +16,9 @@ namespace UnityEngine
 		public static ISocialPlatform Active { get; set; }
 		public static ILocalUser localUser => Active.localUser;
 
-		public static void ShowLeaderboardUI()
-		{
-			Active.ShowLeaderboardUI();
-		}
+		public static void ShowLeaderboardUI() => Active.ShowLeaderboardUI();
 
-		public static void ShowAchievementsUI()
-		{
-			Active.ShowAchievementsUI();
-		}
+		public static void ShowAchievementsUI() => Active.ShowAchievementsUI();
 	}
 }
 
@@ -78,9 +72,7 @@ namespace UnityEngine.UI
 		public float fillAmount = 1;
 	}
 
-	public class RawImage : Graphic
-	{
-	}
+	public class RawImage : Graphic { }
 
 	public class Text : Graphic
 	{
@@ -102,9 +94,7 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.EventSystems
 {
-	public class PointerEventData
-	{
-	}
+	public class PointerEventData { }
 
 	public class EventTrigger : MonoBehaviour
 	{

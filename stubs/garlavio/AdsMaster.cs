@@ -5,20 +5,11 @@ namespace garlavio.ad
 {
 	public static class AdsMaster
 	{
-		public static void ShowBanner(Action onShown)
-		{
-			Debug.Log("Ads: banner shown");
-		}
+		public static void ShowBanner(Action onShown) => Debug.Log("Ads: banner shown");
 
-		public static void HideBanner()
-		{
-			Debug.Log("Ads: banner hidden");
-		}
+		public static void HideBanner() => Debug.Log("Ads: banner hidden");
 
 		// No ad is shown; the reward is reported watched to its end.
-		public static void ShowReward(Action<bool> onFinished)
-		{
-			onFinished(true);
-		}
+		public static void ShowReward(Action<bool> onFinished) => onFinished(true);
 	}
 }
