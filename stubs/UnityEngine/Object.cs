@@ -22,6 +22,7 @@ namespace UnityEngine
 		{
 			if (obj is GameObject go)
 			{
+				go.transform.SetParent(null);
 				foreach (GameObject child in go.Tree())
 				{
 					GameObject.all.Remove(child);
