@@ -16,6 +16,7 @@ public static class Host
 
 	public static void Main()
 	{
+		Application.quitting += () => quit = true;
 		Start();
 		string line;
 		while (!quit && (line = Console.ReadLine()) != null)
@@ -30,7 +31,6 @@ public static class Host
 		Resources.Register("Rounded_Part", part);
 		SceneManager.sceneLoaded -= Build;
 		SceneManager.sceneLoaded += Build;
-		Application.quitting += () => quit = true;
 		SceneManager.LoadScene("Preloader");
 		Frames.Run();
 		Frames.Run();

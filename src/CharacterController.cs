@@ -30,8 +30,11 @@ public class CharacterController : MonoBehaviour {
 
 	public void Push()
 	{
+		if(pushDelay > 0)
+			return;
+
 		GameObject target = GameObject.FindGameObjectsWithTag("Player").Where(x => x != gameObject).OrderBy(x => (x.transform.position - transform.position).magnitude).FirstOrDefault();
-		if(pushDelay > 0 || target == null)
+		if(target == null)
 			return;
 
 		// The other fighter is thrown straight away from this one.
