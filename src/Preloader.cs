@@ -8,8 +8,6 @@ public class Preloader : MonoBehaviour {
 	void Start () 
 	{	
 		LanguageManager.SetDontDestroyOnLoad();
-		// The unconditional call after this switch always selects "en", so this system-language
-		// choice does not persist.
 		switch (LanguageManager.Instance.GetSystemLanguageEnglishName())
         {
             case "Russian":
@@ -22,8 +20,6 @@ public class Preloader : MonoBehaviour {
                 LanguageManager.Instance.ChangeLanguage("en");
                 break;
         }
- 
-        LanguageManager.Instance.ChangeLanguage("en");
  
 		// Progress to the current level and the ad flags are reset on every launch.
 		PlayerPrefs.SetInt("CurrentLevel", 1);

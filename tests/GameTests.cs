@@ -1,3 +1,4 @@
+using System.Globalization;
 using GooglePlayGames;
 using SmartLocalization;
 using UnityEngine;
@@ -58,6 +59,11 @@ public class GameTests
 		Assert.Equal("en", LanguageManager.Instance.CurrentlyLoadedCulture.languageCode);
 		Assert.IsType<PlayGamesPlatform>(Social.Active);
 		Assert.Contains("Auth complete", log.ToString());
+		CultureInfo culture = CultureInfo.CurrentUICulture;
+		CultureInfo.CurrentUICulture = new CultureInfo("ru-RU");
+		Start();
+		CultureInfo.CurrentUICulture = culture;
+		Assert.Equal("ru-RU", LanguageManager.Instance.CurrentlyLoadedCulture.languageCode);
 	}
 
 	[Fact]
