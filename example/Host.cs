@@ -32,8 +32,8 @@ public static class Host
 		SceneManager.sceneLoaded -= Build;
 		SceneManager.sceneLoaded += Build;
 		SceneManager.LoadScene("Preloader");
-		Frames.Run();
-		Frames.Run();
+		for (int frame = 0; frame < 3; frame++)
+			Frames.Run();
 	}
 
 	public static void Command(string line)
